@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace FENNONOR.Mini
+{
+    public abstract class MiniConfig : ScriptableObject
+    {
+    }
+}
