@@ -110,7 +110,7 @@ namespace FENNONOR.Mini {
 		}
 
 		protected void ChangeLevel() {
-			SceneManager.LoadScene((int)Scenes.MiniPlayAgain);
+			SceneManager.LoadScene((int)Escenas.TableroPedido);
 		}
 
 		protected void OnJuegoTerminado() {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -48,7 +49,7 @@ namespace FENNONOR.Tableros
             GameManager._OnFinTiempo += OnJuegoTerminado;
             Pedido._onEstadoPedidoTerminado += OnPedidoTerminado;
             MoverPedidosHaciaPendientes();
-            AyudaController.instance.MostrarMoverPedidoHaciaPendiente(izquierda: true);
+            AyudaController.instance.MostrarMoverPedidoHaciaPendiente(show: true);
             AyudaController.instance.MostrarMoverPedidoHaciaTerminado();
         }
 
@@ -82,7 +83,7 @@ namespace FENNONOR.Tableros
 
         private void RellenarPedidos()
         {
-            PosicionPedido[] pedidos = status.GetPedidos();
+            List<PosicionPedido> pedidos = status.GetPedidos();
 
             foreach (var pedido in pedidos)
             {

@@ -1,0 +1,5 @@
+namespace FENNONOR.Ejemplo
+{
+    public static class EscenaMainMenu { public static void Construir() { } }
+    public static class EscenaFinJuego { public static void Construir() { } }
+}

@@ -1,0 +1,5 @@
+namespace FENNONOR.Ejemplo
+{
+    public static class EscenaKanban { public static void Construir() { } }
+    public static class EscenaTableroPedido { public static void Construir() { } }
+}

@@ -1,0 +1,8 @@
+using UnityEngine.UI;
+
+namespace FENNONOR
+{
+    public class MultiImageButton : Button
+    {
+    }
+}
