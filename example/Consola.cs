@@ -30,6 +30,7 @@ namespace FENNONOR.Ejemplo
                 EngineLoop.RegistrarEscena((int)Escenas.FinJuego, "FinJuego", EscenaFinJuego.Construir);
                 SceneManager.LoadScene((int)Escenas.MainMenu);
                 EngineLoop.Frame();
+                EngineLoop.Frame();
             });
         }
 

@@ -43,7 +43,7 @@ namespace FENNONOR.MainMenu
             currentGameSetting.SetCantidadJugadores(number);
             for (int i = 0; i < Loader.GetJugadores().Count; i++)
             {
-                GameObject.Find($"MainMenuCanvas/ColorPanel/AreasPanel/Panel{i}").SetActive(i < number);
+                GameObject.Find("MainMenuCanvas/ColorPanel/AreasPanel").transform.Find($"Panel{i}").gameObject.SetActive(i < number);
             }
             StartCoroutine(BotonDesactivado());
         }
