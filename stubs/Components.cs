@@ -124,6 +124,7 @@ namespace UnityEngine
         public Vector2 velocity;
         public float angularVelocity;
         public float mass = 1f;
+        public PhysicsMaterial2D sharedMaterial;
 
         public void AddRelativeForce(Vector2 force) { velocity += force / mass * Time.fixedDeltaTime; }
     }

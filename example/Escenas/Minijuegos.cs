@@ -1,11 +1,8 @@
 namespace FENNONOR.Ejemplo
 {
-    public static class EscenasMinijuegos
+    public static partial class EscenasMinijuegos
     {
         public static void Circulos() { }
-        public static void Triangulos() { }
         public static void Frenada() { }
-        public static void CambiaFiguras() { }
-        public static void RememberMe() { }
     }
 }
