@@ -8,7 +8,6 @@ namespace UnityEngine
     public class PhysicsMaterial2D : Object
     {
         public float bounciness;
-        public float friction = 0.4f;
     }
 
     public static partial class Physics2D
@@ -19,17 +18,17 @@ namespace UnityEngine
         static partial void Paso(float dt)
         {
             var colliders = Colliders().ToList();
+            var cuerpo = colliders.ToDictionary(c => c, c => c.GetComponentInParent<Rigidbody2D>());
             foreach (var rb in EngineLoop.Raices().SelectMany(r => r.GetComponentsInChildren<Rigidbody2D>()))
             {
                 rb.transform.position += (Vector3)(rb.velocity * dt);
-                var propios = colliders.Where(c => !c.isTrigger && Cuerpo(c) == rb).ToList();
-                foreach (var otro in colliders.Where(c => !c.isTrigger && Cuerpo(c) != rb))
+                var propios = colliders.Where(c => !c.isTrigger && cuerpo[c] == rb).ToList();
+                foreach (var otro in colliders.Where(c => !c.isTrigger && cuerpo[c] != rb))
                     foreach (var propio in propios) Separar(rb, propio.bounds, otro.bounds);
             }
             var ahora = new HashSet<(Collider2D, Collider2D)>();
-            foreach (var a in colliders)
-                foreach (var b in colliders)
-                    if (Cuerpo(a) != Cuerpo(b) && (Cuerpo(a) != null || Cuerpo(b) != null) && Tocan(a.bounds, b.bounds)) ahora.Add((a, b));
+            foreach (var a in colliders.Where(c => cuerpo[c] != null))
+                foreach (var b in colliders.Where(c => cuerpo[c] != cuerpo[a] && Tocan(a.bounds, c.bounds))) { ahora.Add((a, b)); ahora.Add((b, a)); }
             foreach (var (a, b) in ahora.Except(contactos).ToList())
             {
                 if (a.isTrigger || b.isTrigger) EngineLoop.EnviarATodos(a.gameObject, "OnTriggerEnter2D", b);
@@ -39,8 +38,6 @@ namespace UnityEngine
                 if ((a.isTrigger || b.isTrigger) && a != null && a.gameObject.activeInHierarchy) EngineLoop.EnviarATodos(a.gameObject, "OnTriggerExit2D", b);
             contactos = ahora;
         }
-
-        private static Rigidbody2D Cuerpo(Collider2D c) { return c.GetComponentInParent<Rigidbody2D>(); }
 
         private static bool Tocan(Bounds a, Bounds b)
         {

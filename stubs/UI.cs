@@ -106,11 +106,20 @@ namespace UnityEngine.EventSystems
     /// <summary>The pointer's part of Unity's EventSystem: what a click or a drag hands to whom.</summary>
     public static class EventSystem
     {
-        /// <summary>Whether Unity's raycasters would hit the object: active, with an enabled 2D collider or UI graphic.</summary>
+        /// <summary>Whether Unity's raycasters would hit the object: active, with an enabled 2D collider or UI graphic,
+        /// and not under a canvas of the sorting layer "Bloqueo" that a parent holds over it.</summary>
         public static bool Alcanzable(GameObject go)
         {
-            return go != null && go.activeInHierarchy
+            return go != null && go.activeInHierarchy && !Bloqueado(go.transform)
                 && (go.GetComponents<Collider2D>().Any(c => c.enabled) || go.GetComponents<UI.Graphic>().Any(g => g.enabled));
+        }
+
+        private static bool Bloqueado(Transform t)
+        {
+            int bloqueo = SortingLayer.NameToID("Bloqueo");
+            for (; t.parent != null; t = t.parent)
+                if (t.parent.Cast<Transform>().Any(h => h != t && h.gameObject.activeInHierarchy && h.GetComponent<Canvas>() is Canvas c && c.enabled && c.sortingLayerID == bloqueo)) return true;
+            return false;
         }
 
         private static GameObject Manejador<T>(GameObject go)

@@ -62,8 +62,8 @@ namespace FENNONOR.Ejemplo
             GameObject derecho = Objeto("PanelDerecho", ayuda.transform, 6, 2);
             GameObject izquierdo = Objeto("PanelIzquierdo", ayuda.transform, -6, 2);
             return Agregar<AyudaController>(ayuda, ("canvas", Agregar<Canvas>(ayuda)),
-                ("panelDerecho", derecho), ("imagenDerecha", Imagen("Moco", derecho.transform)), ("textoDerecha", Texto("Texto", derecho.transform)),
-                ("panelIzquierdo", izquierdo), ("imagenIzquierda", Imagen("Moco", izquierdo.transform)), ("textoIzquierda", Texto("Texto", izquierdo.transform)));
+                ("panelDerecho", derecho), ("imagenDerecha", Imagen("Moco", derecho.transform, 5, 2)), ("textoDerecha", Texto("Texto", derecho.transform, "", 7, 2)),
+                ("panelIzquierdo", izquierdo), ("imagenIzquierda", Imagen("Moco", izquierdo.transform, -7, 2)), ("textoIzquierda", Texto("Texto", izquierdo.transform, "", -5, 2)));
         }
     }
 

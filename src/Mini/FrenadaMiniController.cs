@@ -99,6 +99,7 @@ namespace FENNONOR.Mini {
 				yield break;
 
 			botonFigura.GetComponentInChildren<MultiImageButton>().enabled = false;
+			botonFigura.GetComponentInChildren<BotonFigura>().enabled = false;
 			contador.text = 0.ToString();
 			movil.Stop();
 

@@ -158,6 +158,7 @@ namespace FENNONOR.Mini {
 				yield break;
 
 			contador.text = 0.ToString();
+			Terminar();
 
 			Resultado(false);
 		}

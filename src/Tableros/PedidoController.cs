@@ -49,6 +49,7 @@ namespace FENNONOR.Tableros
 
         public void OnDrag(PointerEventData eventData)
         {
+            transform.position = Camera.main.ScreenToWorldPoint(eventData.position);
         }
 
         public void OnDrop(PointerEventData eventData)

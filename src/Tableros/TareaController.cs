@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 namespace FENNONOR.Tableros
 {
-    public class TareaController : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler, IBeginDragHandler, IEndDragHandler
+    public class TareaController : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         [SerializeField] private float minClickTime = .2f;
 
@@ -98,6 +98,11 @@ namespace FENNONOR.Tableros
             startPos = transform.position;
             sortingLayerId = render.sortingLayerID;
             render.sortingLayerID = SortingLayer.NameToID("Seleccionado");
+        }
+
+        public void OnDrag(PointerEventData eventData)
+        {
+            transform.position = Camera.main.ScreenToWorldPoint(eventData.position);
         }
 
         public void OnEndDrag(PointerEventData eventData)

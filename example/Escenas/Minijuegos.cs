@@ -1,8 +1,0 @@
-namespace FENNONOR.Ejemplo
-{
-    public static partial class EscenasMinijuegos
-    {
-        public static void Circulos() { }
-        public static void Frenada() { }
-    }
-}
