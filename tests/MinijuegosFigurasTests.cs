@@ -114,8 +114,8 @@ namespace FENNONOR.Tests
             Assert.Equal(2, suyos.Length);
             Juego.Hacer("wait 3.3");
             Assert.Equal("Toca!", Juego.Texto("Canvas/Mensajero"));
-            int[] tapas = jugada == "suyas" ? suyos : jugada == "otra" ? new[] { suyos[0], Enumerable.Range(0, 9).Except(suyos).First() } : new int[0];
-            Juego.Hacer(tapas.Select(i => $"click RememberMe/Tapas/{i}").Append(jugada == "ninguna" ? "wait 6.3" : "").ToArray());
+            int[] tapas = jugada == "otra" ? new[] { suyos[0], Enumerable.Range(0, 9).Except(suyos).First() } : suyos;
+            Juego.Hacer(tapas.Select(i => $"click RememberMe/Tapas/{i}").Prepend(jugada == "ninguna" ? "wait 6.3" : "").ToArray());
             Resultado(tarea, mensaje, estado);
         }
 

@@ -103,6 +103,9 @@ namespace FENNONOR.Tests
             Entrar(Minijuegos.Frenada, 3);
             Juego.Hacer("click Canvas/BotonEmpezar", "wait 4.3");
             Assert.Equal(("Buuuu!", "0", EstadosTareas.Pendiente), (Juego.Texto("Canvas/Mensajero"), Juego.Texto("Canvas/Contador"), Estado(tarea)));
+            Juego.Objeto("Frenada/Movil").transform.position = Juego.Objeto("Frenada/Cabezona").transform.position;
+            Juego.Hacer("wait 0.1", "click Canvas/BotonFigura", "wait 0.1");
+            Assert.Equal(("Buuuu!", EstadosTareas.Pendiente), (Juego.Texto("Canvas/Mensajero"), Estado(tarea)));
         }
 
         [Fact]
