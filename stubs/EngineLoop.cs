@@ -143,7 +143,9 @@ namespace UnityEngine
             AvanzarCorrutinas(c => c.espera is WaitForEndOfFrame);
             AvanzarCorrutinas(c => c.espera is Coroutine otra && otra.terminada);
             DestruirPendientes();
-            if (escenaPendiente >= 0) CargarEscena();
+            if (escenaPendiente < 0) return;
+            CargarEscena();
+            DestruirPendientes();
         }
 
         public static void Esperar(float segundos)
