@@ -57,7 +57,6 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width = 1920;
         public static int height = 1080;
     }
 
@@ -89,7 +88,6 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, bool> valores = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) { valores[name] = value; }
-        public bool GetBool(string name) { return valores.TryGetValue(name, out var v) && v; }
     }
 
     public class ParticleSystem : Component
@@ -101,8 +99,7 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
-        public virtual Bounds bounds { get { return new Bounds(transform.position + (Vector3)offset, Vector3.zero); } }
+        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
     public class BoxCollider2D : Collider2D
@@ -114,7 +111,7 @@ namespace UnityEngine
             get
             {
                 Vector3 escala = transform.lossyScale;
-                return new Bounds(transform.position + (Vector3)offset, new Vector3(size.x * escala.x, size.y * escala.y, 0));
+                return new Bounds(transform.position, new Vector3(size.x * escala.x, size.y * escala.y, 0));
             }
         }
     }
@@ -123,17 +120,15 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float angularVelocity;
-        public float mass = 1f;
         public PhysicsMaterial2D sharedMaterial;
 
-        public void AddRelativeForce(Vector2 force) { velocity += force / mass * Time.fixedDeltaTime; }
+        public void AddRelativeForce(Vector2 force) { velocity += force * Time.fixedDeltaTime; }
     }
 
     public class Collision2D
     {
         public Collider2D collider;
         public Collider2D otherCollider;
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 
     public struct RaycastHit2D

@@ -120,7 +120,6 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.frameCount++;
-            Time.unscaledTime += paso;
             Time.deltaTime = paso * Time.timeScale;
             Time.time += Time.deltaTime;
             foreach (var mb in Activos())
@@ -297,7 +296,7 @@ namespace UnityEngine
             escenaPendiente = -1;
             escenaActual = -1;
             salir = false;
-            Time.time = Time.unscaledTime = Time.fixedTime = 0;
+            Time.time = Time.fixedTime = 0;
             Time.frameCount = 0;
             Time.timeScale = 1;
             AudioListener.volume = 1;
@@ -328,7 +327,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float time;
-        public static float unscaledTime;
         public static float fixedTime;
         public static float deltaTime;
         public static float fixedDeltaTime = EngineLoop.paso;
@@ -339,8 +337,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { EngineLoop.Log(message); }
-        public static void LogWarning(object message) { EngineLoop.Log(message); }
-        public static void LogError(object message) { EngineLoop.Log(message); }
     }
 
     public static class Application

@@ -1,6 +1,5 @@
 // Stand-in for Unity (UnityEngine): math and colour types, only the members that src/ and example/ call.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -14,9 +13,6 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 one => new Vector2(1, 1);
         public static Vector2 up => new Vector2(0, 1);
-        public static Vector2 down => new Vector2(0, -1);
-        public static Vector2 left => new Vector2(-1, 0);
-        public static Vector2 right => new Vector2(1, 0);
 
         public float sqrMagnitude => x * x + y * y;
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
@@ -35,9 +31,6 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
 
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-
-        public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
         public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 
         // Critically damped spring, as in Unity; never overshoots the target.
@@ -79,7 +72,6 @@ namespace UnityEngine
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
-        public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 down => new Vector3(0, -1, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
         public static Vector3 negativeInfinity => new Vector3(-Mathf.Infinity, -Mathf.Infinity, -Mathf.Infinity);
@@ -100,8 +92,6 @@ namespace UnityEngine
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
-        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-
         public override bool Equals(object o) => o is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
         public override int GetHashCode() => HashCode.Combine(x, y, z);
         public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
@@ -110,27 +100,7 @@ namespace UnityEngine
     public struct Quaternion
     {
         public float x, y, z, w;
-        private Vector3 euler;
         public static Quaternion identity => new Quaternion { w = 1f };
-
-        public Vector3 eulerAngles { get => euler; set => this = Euler(value.x, value.y, value.z); }
-
-        // Unity order: Z, then X, then Y (q = qy * qx * qz).
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            double d = Math.PI / 360.0;
-            double cx = Math.Cos(x * d), sx = Math.Sin(x * d);
-            double cy = Math.Cos(y * d), sy = Math.Sin(y * d);
-            double cz = Math.Cos(z * d), sz = Math.Sin(z * d);
-            return new Quaternion
-            {
-                x = (float)(cy * sx * cz + sy * cx * sz),
-                y = (float)(sy * cx * cz - cy * sx * sz),
-                z = (float)(cy * cx * sz - sy * sx * cz),
-                w = (float)(cy * cx * cz + sy * sx * sz),
-                euler = new Vector3(x, y, z)
-            };
-        }
     }
 
     public struct Color
@@ -141,13 +111,9 @@ namespace UnityEngine
         public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
         public static Color red => new Color(1, 0, 0);
-        public static Color green => new Color(0, 1, 0);
-        public static Color blue => new Color(0, 0, 1);
         public static Color white => new Color(1, 1, 1);
         public static Color black => new Color(0, 0, 0);
-        public static Color yellow => new Color(1, 0.92156863f, 0.015686275f);
         public static Color gray => new Color(0.5f, 0.5f, 0.5f);
-        public static Color clear => new Color(0, 0, 0, 0);
 
         // Unity compares colours as Vector4: squared distance below kEpsilon^2.
         public static bool operator ==(Color l, Color h) =>
@@ -155,8 +121,6 @@ namespace UnityEngine
         public static bool operator !=(Color l, Color h) => !(l == h);
 
         private static float Sq(float f) => f * f;
-        private static float L(float a, float b, float t) => a + (b - a) * Mathf.Clamp01(t);
-        public static Color Lerp(Color a, Color b, float t) => new Color(L(a.r, b.r, t), L(a.g, b.g, t), L(a.b, b.b, t), L(a.a, b.a, t));
 
         public override bool Equals(object o) => o is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a);
         public override int GetHashCode() => HashCode.Combine(r, g, b, a);
@@ -186,20 +150,6 @@ namespace UnityEngine
             return $"{c.r:X2}{c.g:X2}{c.b:X2}{c.a:X2}";
         }
 
-        public static bool TryParseHtmlString(string htmlString, out Color color)
-        {
-            color = default;
-            uint v = 0;
-            int n = htmlString?.Length ?? 0;
-            if ((n != 7 && n != 9) || htmlString[0] != '#'
-                || !uint.TryParse(htmlString.AsSpan(1), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out v))
-            {
-                return false;
-            }
-            v = n == 7 ? (v << 8) | 0xFF : v;
-            color = new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
-            return true;
-        }
     }
 
     public static class Mathf
@@ -211,20 +161,11 @@ namespace UnityEngine
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
         public static float Abs(float f) => Math.Abs(f);
-        public static int Abs(int i) => Math.Abs(i);
         public static float Min(float a, float b) => a < b ? a : b;
-        public static int Min(int a, int b) => a < b ? a : b;
-        public static float Max(float a, float b) => a > b ? a : b;
-        public static int Max(int a, int b) => a > b ? a : b;
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
         public static int RoundToInt(float f) => (int)Math.Round(f);
-        public static int FloorToInt(float f) => (int)Math.Floor(f);
 
-        public static bool Approximately(float a, float b) =>
-            Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
     }
 
     public static class Random
@@ -232,13 +173,12 @@ namespace UnityEngine
         private static System.Random rng = new System.Random();
 
         public static void InitState(int seed) => rng = new System.Random(seed);
-        public static float value => (float)rng.NextDouble();
 
         public static int Range(int minInclusive, int maxExclusive) => minInclusive <= maxExclusive
             ? rng.Next(minInclusive, maxExclusive) : rng.Next(maxExclusive + 1, minInclusive + 1);
 
         public static float Range(float minInclusive, float maxInclusive) =>
-            minInclusive + (maxInclusive - minInclusive) * value;
+            minInclusive + (maxInclusive - minInclusive) * (float)rng.NextDouble();
     }
 
     public struct LayerMask
@@ -247,13 +187,10 @@ namespace UnityEngine
             { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "DropZone", "Carta", "Pared" };
         private int mask;
 
-        public int value { get => mask; set => mask = value; }
-
         public static implicit operator int(LayerMask m) => m.mask;
         public static implicit operator LayerMask(int i) => new LayerMask { mask = i };
 
         public static int NameToLayer(string layerName) => layerName == null ? -1 : Array.IndexOf(names, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] ?? "" : "";
 
         public static int GetMask(params string[] layerNames)
         {
@@ -272,7 +209,7 @@ namespace UnityEngine
         public Vector3 center, extents;
 
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-        public Vector3 size { get => extents * 2f; set => extents = value * 0.5f; }
+        public Vector3 size => extents * 2f;
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
 

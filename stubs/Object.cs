@@ -37,7 +37,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return Clonar(original, null, null, false); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return Clonar(original, parent, null, true); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Clonar(original, null, position, false); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return Clonar(original, parent, position, true); }
 
         private static T Clonar<T>(T original, Transform padre, Vector3? posicion, bool conPadre) where T : Object
@@ -88,12 +87,9 @@ namespace UnityEngine
         internal bool persistente;
         internal bool despierto;
         public int layer;
-        public string tag = "Untagged";
 
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)), true)
         {
@@ -202,7 +198,7 @@ namespace UnityEngine
 
         private GameObject CopiarObjetos(Dictionary<Object, Object> mapa, List<(Component, Component)> pares)
         {
-            var clon = new GameObject(name, transform is RectTransform, false) { activo = activo, layer = layer, tag = tag };
+            var clon = new GameObject(name, transform is RectTransform, false) { activo = activo, layer = layer };
             mapa[this] = clon;
             mapa[transform] = clon.transform;
             clon.transform.localScale = transform.localScale;
@@ -263,7 +259,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
@@ -300,7 +295,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.IniciarCorrutina(this, routine); }
         public void StopCoroutine(IEnumerator routine) { EngineLoop.DetenerCorrutinas(this, c => ReferenceEquals(c.raiz, routine)); }
-        public void StopCoroutine(Coroutine routine) { EngineLoop.DetenerCorrutinas(this, c => c == routine); }
         public void StopAllCoroutines() { EngineLoop.DetenerCorrutinas(this, c => true); }
         public void Invoke(string methodName, float time) { EngineLoop.Invocar(this, methodName, time); }
     }
@@ -319,11 +313,6 @@ namespace UnityEngine
             set { localPosition = padre == null ? value : value - padre.position; }
         }
 
-        public Quaternion rotation
-        {
-            get { return Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z); }
-            set { eulerAngles = value.eulerAngles; }
-        }
 
         public Vector3 lossyScale
         {
@@ -335,7 +324,7 @@ namespace UnityEngine
         }
 
         public Vector3 forward { get { return Vector3.forward; } }
-        public Transform parent { get { return padre; } set { SetParent(value); } }
+        public Transform parent { get { return padre; } }
         public Transform root { get { return padre == null ? this : padre.root; } }
         public int childCount { get { return hijos.Count; } }
         public Transform GetChild(int index) { return hijos[index]; }
@@ -376,7 +365,6 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
