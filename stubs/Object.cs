@@ -361,7 +361,7 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 sizeDelta = new Vector2(100, 100);
+        public Vector2 sizeDelta;
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }

@@ -103,12 +103,19 @@ namespace UnityEngine.EventSystems
     /// <summary>The pointer's part of Unity's EventSystem: what a click or a drag hands to whom.</summary>
     public static class EventSystem
     {
-        /// <summary>Whether Unity's raycasters would hit the object: active, with an enabled 2D collider or UI graphic,
-        /// and not under a canvas of the sorting layer "Bloqueo" that a parent holds over it.</summary>
+        /// <summary>Whether Unity's raycasters would hit the object: active, with an enabled UI graphic, or an enabled 2D
+        /// collider that no UI image covers, and not under a canvas of the sorting layer "Bloqueo" that a parent holds over it.</summary>
         public static bool Alcanzable(GameObject go)
         {
-            return go != null && go.activeInHierarchy && !Bloqueado(go.transform)
-                && (go.GetComponents<Collider2D>().Any(c => c.enabled) || go.GetComponents<UI.Graphic>().Any(g => g.enabled));
+            if (go == null || !go.activeInHierarchy || Bloqueado(go.transform)) return false;
+            return go.GetComponents<UI.Graphic>().Any(g => g.enabled) || (go.GetComponents<Collider2D>().Any(c => c.enabled) && !Tapado(go.transform.position));
+        }
+
+        /// <summary>Whether a UI image of a canvas, drawn over the world, covers that point of it.</summary>
+        private static bool Tapado(Vector3 punto)
+        {
+            return EngineLoop.Raices().SelectMany(r => r.GetComponentsInChildren<UI.Image>()).Any(i => i.enabled && i.GetComponentInParent<Canvas>() != null
+                && new Bounds(i.transform.position, ((RectTransform)i.transform).sizeDelta).Contains(punto));
         }
 
         private static bool Bloqueado(Transform t)

@@ -107,6 +107,7 @@ namespace FENNONOR.Tests
         public void RememberMe_DestaparLasSuyasGana_OtraOSinTiempoPierde(string jugada, string mensaje, EstadosTareas estado)
         {
             Tarea tarea = Abrir(Minijuegos.RememberMe, 1);
+            Assert.Contains("nothing to click", Juego.Hacer("click RememberMe/Tapas/0"));
             Juego.Hacer("click Canvas/BotonEmpezar", "wait 1");
             Assert.Equal("Recuerda!", Juego.Texto("Canvas/Mensajero"));
             Assert.False(Juego.Objeto("RememberMe/Tapas").activeSelf);

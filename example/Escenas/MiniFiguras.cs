@@ -67,7 +67,9 @@ namespace FENNONOR.Ejemplo
             GameObject paredes = Objeto("Paredes", juego.transform);
             foreach (var (x, y) in new[] { (-5f, 0f), (5f, 0f), (0f, 4f), (0f, -4f) }) Agregar<SpriteRenderer>(Objeto("Pared", paredes.transform, x, y));
             Transform canvas = Objeto("Canvas").transform;
+            canvas.gameObject.AddComponent<Canvas>();
             GameObject panel = Imagen("PanelTutorial", canvas).gameObject;
+            ((RectTransform)panel.transform).sizeDelta = new Vector2(20, 12);
             T control = Agregar<T>(juego, ("lvl1", niveles[0]), ("lvl2", niveles[1]), ("lvl3", niveles[2]), ("paredes", paredes),
                 ("fondoExterno", Agregar<SpriteRenderer>(Objeto("FondoExterno", juego.transform))), ("fondoInterno", Agregar<SpriteRenderer>(Objeto("FondoInterno", juego.transform))),
                 ("panelTutorial", panel), ("moco", Imagen("Moco", panel.transform, -3, 0)), ("textoTutorial", Texto("Texto", panel.transform, "", 1, 0)), ("texto", texto),
