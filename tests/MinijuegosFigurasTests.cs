@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace FENNONOR.Tests
@@ -8,20 +7,12 @@ namespace FENNONOR.Tests
     // Triangulos, CambiaFiguras and RememberMe, opened from the order board of a game started at the menu.
     public class MinijuegosFigurasTests
     {
-        // Starts a game at the menu, opens its first order's board and clicks the first task card, set to that minigame and level.
+        // Starts a game at the menu and opens its first order's first task, set to that minigame and level.
         private static Tarea Abrir(Minijuegos minijuego, int cantidad)
         {
             Juego.Iniciar(3);
-            Juego.Hacer("click MainMenuCanvas/BotonEmpezar", "wait 0.3");
-            Pedido pedido = GameManager.instance.GetStatus().GetPedidos()[0].pedido;
-            Tarea tarea = pedido.tareas[0];
-            tarea.minijuego = Loader.GetMinijuego(minijuego);
-            tarea.cantidad = cantidad;
-            GameManager.instance.CurrentPedido = pedido;
-            SceneManager.LoadScene((int)Escenas.TableroPedido);
-            Juego.Hacer("wait 0.1", "click TableroPedido/AreaTablero/0/Tarea(Clone)", "wait 0.02");
-            Assert.Equal((int)tarea.minijuego.escena, EngineLoop.escenaActual);
-            return tarea;
+            Juego.Hacer("click MainMenuCanvas/BotonEmpezar", "wait 1.5");
+            return Juego.EntrarAMinijuego(minijuego, cantidad);
         }
 
         // The places of the grid at that path that show the player's figure in the player's colour.

@@ -15,19 +15,6 @@ namespace FENNONOR.Tests
             Juego.Hacer("click MainMenuCanvas/BotonEmpezar", "wait 1.5");
         }
 
-        // On the order board, the first task, made the wanted minigame and level, is clicked.
-        private static Tarea Entrar(Minijuegos minijuego, int cantidad)
-        {
-            if (EngineLoop.escenaActual == (int)Escenas.KanbanBoardScene)
-                Juego.Hacer("drag TableroKanban/Pedidos/0 TableroKanban/EnProceso", "click TableroKanban/Pedidos/0", "wait 0.1");
-            Tarea tarea = GameManager.instance.CurrentPedido.tareas[0];
-            tarea.minijuego = Loader.GetMinijuego(minijuego);
-            tarea.cantidad = cantidad;
-            Juego.Hacer("click TableroPedido/AreaTablero/0/Tarea(Clone)", "wait 0.02");
-            Assert.Equal(tarea.minijuego.escena, (Escenas)EngineLoop.escenaActual);
-            return tarea;
-        }
-
         private static void EsperarHasta(Func<bool> condicion)
         {
             for (int i = 0; i < 500 && !condicion(); i++) Juego.Hacer("wait 0.02");
@@ -41,13 +28,13 @@ namespace FENNONOR.Tests
         public void CirculosPierdeConOtraBolaYGanaConLaSuya()
         {
             Empezar();
-            Tarea tarea = Entrar(Minijuegos.Circulos, 1);
+            Tarea tarea = Juego.EntrarAMinijuego(Minijuegos.Circulos, 1);
             Juego.Hacer("click Canvas/BotonEmpezar", "wait 6.1", "click Circulos/Bolas/2");
             Assert.Equal(("Buuuu!", EstadosTareas.Pendiente), (Juego.Texto("Canvas/Mensajero"), Estado(tarea)));
             Juego.Hacer("wait 2");
             Assert.Equal(Escenas.TableroPedido, (Escenas)EngineLoop.escenaActual);
 
-            Entrar(Minijuegos.Circulos, 2);
+            Juego.EntrarAMinijuego(Minijuegos.Circulos, 2);
             Assert.Contains($"<color=#{ColorUtility.ToHtmlStringRGBA(tarea.jugador.color)}><sprite={tarea.figura.idMini}>", Juego.Texto("Canvas/PanelTutorial/Texto"));
             Assert.Equal(4, Juego.Objeto("Circulos/Bolas").transform.childCount);
             Juego.Hacer("click Canvas/BotonEmpezar", "wait 3.9");
@@ -71,14 +58,14 @@ namespace FENNONOR.Tests
         public void FrenadaPierdeFueraDeLaCabezonaYGanaDentro()
         {
             Empezar();
-            Tarea tarea = Entrar(Minijuegos.Frenada, 3);
+            Tarea tarea = Juego.EntrarAMinijuego(Minijuegos.Frenada, 3);
             Assert.Contains("nothing to click", Juego.Hacer("click Canvas/BotonFigura"));
             Juego.Hacer("click Canvas/BotonEmpezar", "wait 0.3", "click Canvas/BotonFigura", "wait 0.1");
             Assert.True(AlturaMovil() < 0);
             Assert.Equal(("Buuuu!", EstadosTareas.Pendiente), (Juego.Texto("Canvas/Mensajero"), Estado(tarea)));
             Juego.Hacer("wait 2");
 
-            Entrar(Minijuegos.Frenada, 1);
+            Juego.EntrarAMinijuego(Minijuegos.Frenada, 1);
             var boton = Juego.Objeto("Canvas/BotonFigura").GetComponent<UnityEngine.UI.Image>();
             Assert.Equal((tarea.figura.sprite500, tarea.jugador.color), (boton.sprite, boton.color));
             Juego.Hacer("click Canvas/BotonEmpezar");
@@ -93,14 +80,14 @@ namespace FENNONOR.Tests
         public void SinEleccionATiempoPierde()
         {
             Empezar();
-            Tarea tarea = Entrar(Minijuegos.Circulos, 1);
+            Tarea tarea = Juego.EntrarAMinijuego(Minijuegos.Circulos, 1);
             Juego.Hacer("click Canvas/BotonEmpezar", "wait 9.1");
             Assert.Equal(("Elige tu bola!", "0"), (Juego.Texto("Canvas/Mensajero"), Juego.Texto("Canvas/Contador")));
             Juego.Hacer("wait 1");
             Assert.Equal(("Buuuu!", EstadosTareas.Pendiente), (Juego.Texto("Canvas/Mensajero"), Estado(tarea)));
             Juego.Hacer("click Circulos/Bolas/0", "wait 2");
 
-            Entrar(Minijuegos.Frenada, 3);
+            Juego.EntrarAMinijuego(Minijuegos.Frenada, 3);
             Juego.Hacer("click Canvas/BotonEmpezar", "wait 4.3");
             Assert.Equal(("Buuuu!", "0", EstadosTareas.Pendiente), (Juego.Texto("Canvas/Mensajero"), Juego.Texto("Canvas/Contador"), Estado(tarea)));
             Juego.Objeto("Frenada/Movil").transform.position = Juego.Objeto("Frenada/Cabezona").transform.position;
@@ -112,7 +99,7 @@ namespace FENNONOR.Tests
         public void LasParedesGuardanLasBolasYDevuelvenAlMovil()
         {
             Empezar();
-            Entrar(Minijuegos.Circulos, 3);
+            Juego.EntrarAMinijuego(Minijuegos.Circulos, 3);
             Juego.Hacer("click Canvas/BotonEmpezar", "wait 5");
             var bolas = Juego.Objeto("Circulos/Bolas").transform.Cast<Transform>().ToList();
             Assert.Equal(6, bolas.Count);
@@ -120,7 +107,7 @@ namespace FENNONOR.Tests
             Assert.Contains(bolas, b => b.GetComponent<AudioSource>().ultimoSonido != null);
             Juego.Hacer("wait 3", "click Circulos/Bolas/1", "wait 2");
 
-            Entrar(Minijuegos.Frenada, 1);
+            Juego.EntrarAMinijuego(Minijuegos.Frenada, 1);
             var camara = Camera.main.transform;
             Juego.Hacer("click Canvas/BotonEmpezar");
             EsperarHasta(() => camara.position != Vector3.zero);
@@ -137,7 +124,7 @@ namespace FENNONOR.Tests
         public void ElFinDelTiempoEnUnMinijuegoLlevaAlFinDelJuego()
         {
             Empezar(4);
-            Tarea tarea = Entrar(Minijuegos.Circulos, 1);
+            Tarea tarea = Juego.EntrarAMinijuego(Minijuegos.Circulos, 1);
             Juego.Hacer("click Canvas/BotonEmpezar", "wait 3");
             Assert.Equal(Escenas.FinJuego, (Escenas)EngineLoop.escenaActual);
             Juego.Hacer("wait 8");
