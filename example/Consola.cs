@@ -99,8 +99,7 @@ namespace FENNONOR.Ejemplo
 
         private static string Nombre(Transform t)
         {
-            var hermanos = t.parent == null ? EngineLoop.Raices().Select(r => r.transform) : t.parent.Cast<Transform>();
-            return t.parent != null && hermanos.Count(h => h.name == t.name) > 1 ? t.GetSiblingIndex().ToString() : t.name;
+            return t.parent != null && t.parent.Cast<Transform>().Count(h => h.name == t.name) > 1 ? t.GetSiblingIndex().ToString() : t.name;
         }
 
         private static void Mostrar(string ruta)

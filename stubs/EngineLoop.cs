@@ -122,8 +122,6 @@ namespace UnityEngine
             Time.frameCount++;
             Time.deltaTime = paso * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (var mb in Activos())
-                if (!mb.iniciado && !mb.destruido && mb.isActiveAndEnabled) { mb.iniciado = true; Enviar(mb, "Start"); }
             while (Time.timeScale > 0 && Time.fixedTime + Time.fixedDeltaTime <= Time.time + 1e-4f)
             {
                 Time.fixedTime += Time.fixedDeltaTime;
