@@ -123,10 +123,12 @@ namespace FENNONOR.Ejemplo
             if (!t.gameObject.activeInHierarchy) return;
             string ruta = prefijo + Nombre(t);
             var linea = new StringBuilder($"{ruta} {t.position}");
+            // A UI graphic at the scene's root, outside any canvas (CreditosController's clone of its text), is not drawn.
+            bool dibujado = t.parent != null || t.GetComponent<Canvas>() != null;
             TMP_Text texto = t.GetComponent<TMP_Text>();
-            if (texto != null && texto.enabled) linea.Append($" \"{texto.text.Replace("\n", "\\n")}\" #{ColorUtility.ToHtmlStringRGBA(texto.color)}");
+            if (texto != null && texto.enabled && dibujado) linea.Append($" \"{texto.text.Replace("\n", "\\n")}\" #{ColorUtility.ToHtmlStringRGBA(texto.color)}");
             Image imagen = t.GetComponent<Image>();
-            if (imagen != null && imagen.enabled) linea.Append($" image:{imagen.sprite?.name ?? "-"} #{ColorUtility.ToHtmlStringRGBA(imagen.color)}");
+            if (imagen != null && imagen.enabled && dibujado) linea.Append($" image:{imagen.sprite?.name ?? "-"} #{ColorUtility.ToHtmlStringRGBA(imagen.color)}");
             SpriteRenderer render = t.GetComponent<SpriteRenderer>();
             if (render != null && render.enabled) linea.Append($" sprite:{render.sprite?.name ?? "-"} #{ColorUtility.ToHtmlStringRGBA(render.color)}");
             Slider slider = t.GetComponent<Slider>();

@@ -50,9 +50,11 @@ namespace FENNONOR.Tests
         public void CreditosAparecenYSeDesplazanHastaStop()
         {
             Juego.Iniciar();
+            Assert.False(Activo("MainMenuCanvas/CreditosPanel"));
+            Juego.Hacer("click MainMenuCanvas/BotonCreditos");
             var fondoNegro = Juego.Objeto("MainMenuCanvas/CreditosPanel/FondoNegro").GetComponent<Image>();
             var texto = Juego.Objeto("MainMenuCanvas/CreditosPanel/TextoCreditos");
-            Juego.Hacer("click MainMenuCanvas/BotonCreditos", "wait 4.5");
+            Juego.Hacer("wait 4.5");
             Assert.True(fondoNegro.enabled);
             Assert.InRange(fondoNegro.color.a, 0.3f, 0.7f);
             Juego.Hacer("wait 3");
@@ -63,9 +65,11 @@ namespace FENNONOR.Tests
             Assert.True(fondoNegro.enabled);
 
             Juego.Hacer("click MainMenuCanvas/CreditosPanel/BotonCerrarCreditos", "wait 15");
+            Assert.False(Activo("MainMenuCanvas/CreditosPanel"));
+            Juego.Hacer("click MainMenuCanvas/BotonCreditos", "wait 1");
             Assert.False(fondoNegro.enabled);
-            Juego.Hacer("wait 10");
-            Assert.False(fondoNegro.enabled);
+            Juego.Hacer("wait 3.5");
+            Assert.InRange(fondoNegro.color.a, 0.3f, 0.7f);
         }
 
         [Fact]

@@ -46,8 +46,9 @@ namespace FENNONOR.Ejemplo
                 ("fondoCredito", Imagen("FondoCredito", creditos.transform)),
                 ("fondoNegro", Agregar<Image>(Objeto("FondoNegro", creditos.transform), ("color", Color.black))),
                 ("textMeshProComponent", Texto("TextoCreditos", creditos.transform, "FENNONOR\nUn juego de Kanban\nGracias por jugar")));
-            Boton("BotonCreditos", canvas, controlCreditos.ShowCreditos, -8, -5);
-            Boton("BotonCerrarCreditos", creditos.transform, controlCreditos.Stop, 8, 4);
+            Boton("BotonCreditos", canvas, () => { creditos.SetActive(true); controlCreditos.ShowCreditos(); }, -8, -5);
+            Boton("BotonCerrarCreditos", creditos.transform, () => { controlCreditos.Stop(); creditos.SetActive(false); }, 8, 4);
+            creditos.SetActive(false);
         }
 
         private static Slider Deslizador(string nombre, Transform padre, float minimo, float maximo, float y)
