@@ -79,6 +79,9 @@ namespace FENNONOR.Tests
             Juego.Hacer("click MainMenuCanvas/BotonSonido");
             Assert.Equal(0, AudioListener.volume);
             Assert.Equal(Color.gray, Juego.Objeto("MainMenuCanvas/BotonSonido/TextoSonido").GetComponent<TMPro.TMP_Text>().color);
+            Juego.Hacer("click MainMenuCanvas/BotonEmpezar", "wait 1.5", "click CanvasGeneral/BotonPausa", "click CanvasGeneral/PanelPausa/BotonSalir",
+                "click CanvasGeneral/PanelConfirmar/BotonSi", "wait 0.5");
+            Assert.Equal(Color.gray, Juego.Objeto("MainMenuCanvas/BotonSonido/TextoSonido").GetComponent<TMPro.TMP_Text>().color);
             Juego.Hacer("click MainMenuCanvas/BotonSonido");
             Assert.Equal(1, AudioListener.volume);
             Assert.Equal(Color.white, Juego.Objeto("MainMenuCanvas/BotonSonido/TextoSonido").GetComponent<TMPro.TMP_Text>().color);

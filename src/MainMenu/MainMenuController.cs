@@ -32,6 +32,7 @@ namespace FENNONOR.MainMenu
         void Start()
         {
             LoadPlayers();
+            SetColorSonido();
         }
 
         public void SetPlayerCount(int number)
