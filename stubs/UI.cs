@@ -103,19 +103,20 @@ namespace UnityEngine.EventSystems
     /// <summary>The pointer's part of Unity's EventSystem: what a click or a drag hands to whom.</summary>
     public static class EventSystem
     {
-        /// <summary>Whether Unity's raycasters would hit the object: active, with an enabled UI graphic, or an enabled 2D
-        /// collider that no UI image covers, and not under a canvas of the sorting layer "Bloqueo" that a parent holds over it.</summary>
+        /// <summary>Whether Unity's raycasters would hit the object: active, with an enabled UI graphic or an enabled 2D
+        /// collider, that no UI image of another root covers, and not under a canvas of the sorting layer "Bloqueo" that a parent holds over it.</summary>
         public static bool Alcanzable(GameObject go)
         {
             if (go == null || !go.activeInHierarchy || Bloqueado(go.transform)) return false;
-            return go.GetComponents<UI.Graphic>().Any(g => g.enabled) || (go.GetComponents<Collider2D>().Any(c => c.enabled) && !Tapado(go.transform.position));
+            return (go.GetComponents<UI.Graphic>().Any(g => g.enabled) || go.GetComponents<Collider2D>().Any(c => c.enabled)) && !Tapado(go.transform);
         }
 
-        /// <summary>Whether a UI image of a canvas, drawn over the world, covers that point of it.</summary>
-        private static bool Tapado(Vector3 punto)
+        /// <summary>Whether an enabled, sized UI image of another root's canvas, drawn over it, covers that object's point.</summary>
+        private static bool Tapado(Transform t)
         {
-            return EngineLoop.Raices().SelectMany(r => r.GetComponentsInChildren<UI.Image>()).Any(i => i.enabled && i.GetComponentInParent<Canvas>() != null
-                && new Bounds(i.transform.position, ((RectTransform)i.transform).sizeDelta).Contains(punto));
+            return EngineLoop.Raices().Where(r => r.transform != t.root).SelectMany(r => r.GetComponentsInChildren<UI.Image>()).Any(i => i.enabled
+                && i.GetComponentInParent<Canvas>() != null && ((RectTransform)i.transform).sizeDelta != Vector2.zero
+                && new Bounds(i.transform.position, ((RectTransform)i.transform).sizeDelta).Contains(t.position));
         }
 
         private static bool Bloqueado(Transform t)

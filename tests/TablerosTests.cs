@@ -173,6 +173,7 @@ namespace FENNONOR.Tests
             Empezar(s => { s.totalGameTime = 12; s.tiempoEntrePedidoNuevo = 1.6f; });
             Assert.Equal(("00", "11"), (Juego.Texto("CanvasGeneral/Minuto"), Juego.Texto("CanvasGeneral/Segundo")));
             Juego.Hacer("click CanvasGeneral/BotonPausa", "wait 1");
+            Assert.Contains("nothing to drag", Juego.Hacer($"drag {Carta(0)} TableroKanban/EnProceso"));
             Assert.Equal((1f, 2), (Status.tiempoTranscurrido, Status.GetCantidadPedidos()));
             Juego.Hacer("click CanvasGeneral/PanelPausa/BotonContinuar", "wait 1");
             Assert.Equal((2f, 3), (Status.tiempoTranscurrido, Status.GetCantidadPedidos()));

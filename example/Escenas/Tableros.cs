@@ -66,7 +66,14 @@ namespace FENNONOR.Ejemplo
         public static CanvasGeneral Hud()
         {
             Transform canvas = Objeto("CanvasGeneral").transform;
+            canvas.gameObject.AddComponent<Canvas>();
             GameObject pausa = Objeto("PanelPausa", canvas), confirmar = Objeto("PanelConfirmar", canvas);
+            // Full-screen and half-transparent over the boards, as the minigames' tutorial panel: the pointer can't reach beneath them.
+            foreach (GameObject panel in new[] { pausa, confirmar })
+            {
+                Agregar<Image>(panel, ("color", new Color(0, 0, 0, 0.5f)));
+                ((RectTransform)panel.transform).sizeDelta = new Vector2(20, 12);
+            }
             var hud = Agregar<CanvasGeneral>(canvas.gameObject, ("textoMinuto", Texto("Minuto", canvas, "", -0.5f, 6)),
                 ("textoSegundo", Texto("Segundo", canvas, "", 0.5f, 6)), ("textoPuntos", Texto("Puntos", canvas, "", 8, 6)),
                 ("panelPausa", pausa), ("panelConfirmar", confirmar), ("audioSource", canvas.gameObject.AddComponent<AudioSource>()),
