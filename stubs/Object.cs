@@ -355,9 +355,15 @@ namespace UnityEngine
         }
 
         public void Rotate(Vector3 eulers) { eulerAngles += eulers; }
-        public void Translate(Vector3 translation) { position += translation; }
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+        {
+            float angulo = relativeTo == Space.Self ? eulerAngles.z * Mathf.PI / 180f : 0f;
+            position += new Vector3(translation.x * Mathf.Cos(angulo) - translation.y * Mathf.Sin(angulo), translation.x * Mathf.Sin(angulo) + translation.y * Mathf.Cos(angulo), translation.z);
+        }
         public IEnumerator GetEnumerator() { return hijos.ToList().GetEnumerator(); }
     }
+
+    public enum Space { World, Self }
 
     public class RectTransform : Transform
     {

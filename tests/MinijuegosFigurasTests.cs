@@ -51,6 +51,7 @@ namespace FENNONOR.Tests
             Juego.Hacer("click Canvas/BotonEmpezar", "wait 1", "click Triangulos/Rotador/2", "wait 4");
             Assert.Equal("Elige!", Juego.Texto("Canvas/Mensajero"));
             Assert.NotEqual(inicio, Juego.Objeto("Triangulos/Rotador").transform.position);
+            Assert.Equal(inicio.y, Juego.Objeto("Triangulos/Rotador").transform.position.y);
             Juego.Hacer("wait 3.3");
             Assert.Equal("0", Juego.Texto("Canvas/Contador"));
             Resultado(tarea, "Buuuu!", EstadosTareas.Pendiente);

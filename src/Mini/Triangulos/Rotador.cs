@@ -19,7 +19,7 @@ namespace FENNONOR.Mini.Triangulos {
                     direccion *= -1;
                 }
                     
-				this.transform.Translate(new Vector3(velocidadHorizontal *direccion * Time.fixedDeltaTime, 0, 0));
+				this.transform.Translate(new Vector3(velocidadHorizontal *direccion * Time.fixedDeltaTime, 0, 0), Space.World);
 			}
 		}
 
