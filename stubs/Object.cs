@@ -295,6 +295,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.IniciarCorrutina(this, routine); }
         public void StopCoroutine(IEnumerator routine) { EngineLoop.DetenerCorrutinas(this, c => ReferenceEquals(c.raiz, routine)); }
+        public void StopCoroutine(Coroutine routine) { EngineLoop.DetenerCorrutinas(this, c => c == routine); }
         public void StopAllCoroutines() { EngineLoop.DetenerCorrutinas(this, c => true); }
         public void Invoke(string methodName, float time) { EngineLoop.Invocar(this, methodName, time); }
     }

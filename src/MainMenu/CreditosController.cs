@@ -22,6 +22,7 @@ namespace FENNONOR.MainMenu
         private TextMeshProUGUI cloneTextObject;
         private bool isVisible = false;
         private bool flagPedorro = false;
+        private Coroutine corrutinaBucle;
 
         private void Awake()
         {
@@ -37,13 +38,13 @@ namespace FENNONOR.MainMenu
             colorFondoNegro.a = 0;
             fondoNegro.color = colorFondoNegro;
             isVisible = true;
-            StartCoroutine(Bucle());
+            corrutinaBucle = StartCoroutine(Bucle());
         }
 
         public void Stop()
         {
             isVisible = false;
-            StopCoroutine(Bucle());
+            StopCoroutine(corrutinaBucle);
             Debug.Log("fin stop");
         }
 

@@ -23,6 +23,7 @@ namespace FENNONOR.Mini
 
         private bool errorHecho;
         private bool juegoTerminado;
+        private Coroutine corrutinaContador;
         List<Jugador> jugadoresMezclados;
         List<Figura> figurasMezcladas;
 
@@ -91,7 +92,7 @@ namespace FENNONOR.Mini
                 sr.gameObject.AddComponent<BoxCollider2D>();
             }
 
-            StartCoroutine(Contador());
+            corrutinaContador = StartCoroutine(Contador());
         }
 
         public void Comparar(GameObject apretado)
@@ -122,7 +123,7 @@ namespace FENNONOR.Mini
 
         public void Terminar()
         {
-            StopCoroutine(Contador());
+            StopCoroutine(corrutinaContador);
             foreach (SpriteRenderer sr in renderFiguras)
             {
                 sr.gameObject.GetComponent<BoxCollider2D>().enabled = false;

@@ -20,6 +20,7 @@ namespace FENNONOR.Mini {
 		private float tiempoDisponible;
 		private float tiempoRestante;
 		private bool isFrenoHecho = false;
+		private Coroutine corrutinaContador;
 
 		private FrenadaMiniConfig currentConfig;
 
@@ -56,11 +57,11 @@ namespace FENNONOR.Mini {
 			movil.Arrancar();
 			botonFigura.SetActive(true);
 
-			StartCoroutine(Contador());
+			corrutinaContador = StartCoroutine(Contador());
 		}
 
 		public void Terminar() {
-			StopCoroutine(Contador());
+			StopCoroutine(corrutinaContador);
 			isFrenoHecho = true;
 			botonFigura.GetComponentInChildren<MultiImageButton>().enabled = false;
 			botonFigura.GetComponentInChildren<BotonFigura>().enabled = false;

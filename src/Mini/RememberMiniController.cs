@@ -20,6 +20,7 @@ namespace FENNONOR.Mini {
 		private float tiempoRestante;
 		private bool errorHecho = false;
 		private bool juegoTerminado = false;
+		private Coroutine corrutinaContador;
 		private bool[] validPosition = new bool[9];
 		private List<Jugador> jugadoresMezclados;
 		private List<Figura> figurasMezcladas;
@@ -106,7 +107,7 @@ namespace FENNONOR.Mini {
 		}
 
 		public void Terminar() {
-			StopCoroutine(Contador());
+			StopCoroutine(corrutinaContador);
 			tapas.SetActive(false);
 		}
 
@@ -138,7 +139,7 @@ namespace FENNONOR.Mini {
 			contador.text = 0.ToString();
 
 			tapas.SetActive(true);
-			StartCoroutine(Contador());
+			corrutinaContador = StartCoroutine(Contador());
 		}
 
 		IEnumerator Contador() {

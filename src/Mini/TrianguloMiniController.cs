@@ -20,6 +20,7 @@ namespace FENNONOR.Mini {
 
 		private bool clickActivo = false;
 		private bool isSeleccionHecha = false;
+		private Coroutine corrutinaContador;
 
 
 
@@ -82,7 +83,7 @@ namespace FENNONOR.Mini {
 			mensajero.text = mensajeSeleccion;
 			mensajero.gameObject.SetActive(true);
 
-			StartCoroutine(Contador());
+			corrutinaContador = StartCoroutine(Contador());
 
 			clickActivo = true;
 		}
@@ -109,7 +110,7 @@ namespace FENNONOR.Mini {
 			clickActivo = false;
 			isSeleccionHecha = true;
 
-			StopCoroutine(Contador());
+			StopCoroutine(corrutinaContador);
 			Resultado(isPlayer);
 		}
 
