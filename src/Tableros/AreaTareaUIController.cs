@@ -77,7 +77,7 @@ namespace FENNONOR.Tableros
 
         void OnValidate()
         {
-            if (backGround == null)
+            if (backGround == null || tarea == null)
                 return;
             SetBackgroundColor();
         }

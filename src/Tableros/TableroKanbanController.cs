@@ -20,6 +20,7 @@ namespace FENNONOR.Tableros
         private AudioSource audioSource;
         private int cantidadMoviendo;
         private bool necesitanOrden;
+        private readonly HashSet<PedidoController> resumenesEnCamino = new HashSet<PedidoController>();
 
         private void Awake()
         {
@@ -119,7 +120,7 @@ namespace FENNONOR.Tableros
 
             foreach (var resumen in resumenesMoviendo)
             {
-                StartCoroutine(MoviendoPedido(resumen));
+                if (resumenesEnCamino.Add(resumen)) StartCoroutine(MoviendoPedido(resumen));
             }
         }
         private IEnumerator MoviendoPedido(PedidoController UIpedido)
