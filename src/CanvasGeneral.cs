@@ -103,7 +103,7 @@ namespace FENNONOR {
         {
             GameManager.instance.CancelarJuego();
             Time.timeScale = 1;
-            SceneManager.LoadScene(0);
+            SceneManager.LoadScene((int)Escenas.MainMenu);
         }
 
         private void ActualizarPuntos()

@@ -30,7 +30,7 @@ namespace FENNONOR {
 
         public void MainMenu()
         {
-            SceneManager.LoadScene(0);
+            SceneManager.LoadScene((int)Escenas.MainMenu);
         }
     }
 }

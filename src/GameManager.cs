@@ -122,7 +122,7 @@ namespace FENNONOR {
 
         public void FinalizarJuego() {
             CancelarJuego();
-            SceneManager.LoadScene(10);
+            SceneManager.LoadScene((int)Escenas.FinJuego);
         }
 
         public void CancelarJuego() {

@@ -95,7 +95,7 @@ namespace FENNONOR.MainMenu
         {
             GameManager.instance.IniciarJuego();
             yield return new WaitForSeconds(0.25f);
-            SceneManager.LoadScene(1);
+            SceneManager.LoadScene((int)Escenas.KanbanBoardScene);
         }
 
         IEnumerator BotonDesactivado()

@@ -104,7 +104,7 @@ namespace FENNONOR.Tableros
                 if (pedido.GetEstado() == Loader.GetEstadoPedido(EstadosPedidos.EnProceso))
                 {
                     GameManager.instance.CurrentPedido = pedido;
-                    SceneManager.LoadScene(2);
+                    SceneManager.LoadScene((int)Escenas.TableroPedido);
                 }
                 else if (pedido.GetEstado().id == EstadosPedidos.EnProcesoCompleto)
                 {

@@ -21,7 +21,7 @@ namespace FENNONOR.Tableros
 
         public void VuelveAkanban()
         {
-            SceneManager.LoadScene(1);
+            SceneManager.LoadScene((int)Escenas.KanbanBoardScene);
         }
 
         void OnEnable()

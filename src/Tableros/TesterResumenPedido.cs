@@ -13,7 +13,7 @@ namespace FENNONOR.Tableros
         {
             if (Time.time - downClickTime < minClickTime)
             {
-                SceneManager.LoadScene(2);
+                SceneManager.LoadScene((int)Escenas.TableroPedido);
             }
         }
 
