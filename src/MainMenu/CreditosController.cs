@@ -17,20 +17,18 @@ namespace FENNONOR.MainMenu
         [SerializeField] private float tiempoFadeIn = 3f;
         [SerializeField] private int modificadorMarq = 1000;
         private Color colorFondoNegro;
-        private RectTransform textRectTrasform;
+        private RectTransform textRectTransform;
         private Vector3 startPos;
         private TextMeshProUGUI cloneTextObject;
         private bool isVisible = false;
-        private bool flagPedorro = false;
+        private bool startPosGuardada = false;
         private Coroutine corrutinaBucle;
 
         private void Awake()
         {
-            textRectTrasform = textMeshProComponent.GetComponent<RectTransform>();
+            textRectTransform = textMeshProComponent.GetComponent<RectTransform>();
             colorFondoNegro = fondoNegro.color;
             cloneTextObject = Instantiate(textMeshProComponent);
-            RectTransform textRectTrasform2 = cloneTextObject.GetComponent<RectTransform>();
-            Vector3 startPos1 = textRectTrasform.position;
         }
 
         public void ShowCreditos()
@@ -73,10 +71,10 @@ namespace FENNONOR.MainMenu
 
                 textMeshProComponent.enabled = true;
 
-                if (!flagPedorro)
+                if (!startPosGuardada)
                 {
-                    startPos = textRectTrasform.position;
-                    flagPedorro = true;
+                    startPos = textRectTransform.position;
+                    startPosGuardada = true;
                 }
 
                 scrollPosition = 0;
@@ -84,7 +82,7 @@ namespace FENNONOR.MainMenu
                 while (scrollPosition < height)
                 {
                     if (textMeshProComponent.havePropertiesChanged) height = textMeshProComponent.preferredHeight / modificadorMarq * Screen.height;
-                    textRectTrasform.position = new Vector3(startPos.x, scrollPosition % height, startPos.z);
+                    textRectTransform.position = new Vector3(startPos.x, scrollPosition % height, startPos.z);
                     scrollPosition = scrollPosition + scrollSpeed * Time.deltaTime * Screen.height / 100f;
                     yield return null;
                 }
