@@ -52,15 +52,15 @@ namespace FENNONOR {
                                             .Sum(y => y.intentos));
         }
 
-        public void UpdatePedido(Pedido pedido, Vector3 poss) {
+        public void UpdatePedido(Pedido pedido, Vector3 posicion) {
 
             int idx = pedidos.FindIndex(x => pedido.id == x.pedido.id);
 
             if (idx == -1) {
-                pedidos.Add(new PosicionPedido { pedido = pedido, posicion = poss });
+                pedidos.Add(new PosicionPedido { pedido = pedido, posicion = posicion });
             } else {
                 pedidos[idx].pedido = pedido;
-                pedidos[idx].posicion = poss;
+                pedidos[idx].posicion = posicion;
             }
         }
 

@@ -67,12 +67,12 @@ namespace FENNONOR.Tableros
             }
             else
             {
-                EstadosPedidos esadoAnterior = pedido.GetEstado().id;
+                EstadosPedidos estadoAnterior = pedido.GetEstado().id;
                 CambiarEstado(pedido, dropZoneController.idDropZone);
                 Vector3 orden = ui.transform.position;
                 orden.z = -1 - (GetOrden() / 50f);
                 ui.transform.position = orden;
-                if (pedido.GetEstado().id != esadoAnterior && pedido.GetEstado().id == EstadosPedidos.Terminado)
+                if (pedido.GetEstado().id != estadoAnterior && pedido.GetEstado().id == EstadosPedidos.Terminado)
                 {
                     audioSource.PlayOneShot(pedidoTerminadoClip, 1.0f);
                 }
@@ -128,9 +128,9 @@ namespace FENNONOR.Tableros
 
         DropZoneController GetZoneController()
         {
-            Collider2D dropColection = Physics2D.OverlapPoint(transform.position, dropZoneLayer);
-            if (dropColection != null)
-                return dropColection.GetComponentInParent<DropZoneController>();
+            Collider2D dropCollider = Physics2D.OverlapPoint(transform.position, dropZoneLayer);
+            if (dropCollider != null)
+                return dropCollider.GetComponentInParent<DropZoneController>();
             return null;
         }
         void MalSoltado()

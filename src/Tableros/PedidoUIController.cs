@@ -31,8 +31,8 @@ namespace FENNONOR.Tableros
             foreach (Tarea tarea in _pedido.tareas)
             {
                 GameObject renglonUI = Instantiate(renglonTareaUIPrefab, tareasPanelTransform);
-                RenglonTareaUIController controler = renglonUI.GetComponent<RenglonTareaUIController>();
-                controler.SetTarea(tarea);
+                RenglonTareaUIController controller = renglonUI.GetComponent<RenglonTareaUIController>();
+                controller.SetTarea(tarea);
             }
         }
 
