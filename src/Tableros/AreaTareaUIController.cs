@@ -71,8 +71,7 @@ namespace FENNONOR.Tableros
 
         private void SetBackgroundColor()
         {
-            Color colorFondo = tarea.jugador.colorFondoAreaTarea;
-            backGround.color = colorFondo;
+            backGround.color = tarea.jugador.colorFondoAreaTarea;
         }
 
         void OnValidate()

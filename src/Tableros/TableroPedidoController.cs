@@ -50,8 +50,8 @@ namespace FENNONOR.Tableros
 
         void OnDestroy()
         {
-            Tarea._onEstadoTareaChanged -= new Tarea.OnEstadoTareaChanged(EstadoTareaChanged);
-            GameManager._OnFinTiempo -= new GameManager.OnFinTiempo(OnJuegoTerminado);
+            Tarea._onEstadoTareaChanged -= EstadoTareaChanged;
+            GameManager._OnFinTiempo -= OnJuegoTerminado;
         } 
 
         private void ConfigurarTablero()
@@ -61,8 +61,8 @@ namespace FENNONOR.Tableros
                 areaTablero.GetComponent<RectTransform>().sizeDelta.x / pedido.tareas.Count * 0.95f,
                 areaTablero.GetComponent<RectTransform>().sizeDelta.y * 0.75f);
 
-            GameManager._OnFinTiempo += new GameManager.OnFinTiempo(OnJuegoTerminado);
-            Tarea._onEstadoTareaChanged += new Tarea.OnEstadoTareaChanged(EstadoTareaChanged);
+            GameManager._OnFinTiempo += OnJuegoTerminado;
+            Tarea._onEstadoTareaChanged += EstadoTareaChanged;
 
             foreach (Tarea tarea in pedido.tareas.OrderBy(x => x.orden))
             {
