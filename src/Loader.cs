@@ -57,7 +57,7 @@ namespace FENNONOR {
         {
             if (constantesMensajes == null)
             {
-                constantesMensajes = Resources.Load<MensajesAyuda>("SO/Runtime/ConstantesMensaje");
+                constantesMensajes = Resources.Load<MensajesAyuda>(MAINGAMESETTING_PATH + "/ConstantesMensaje");
             }
 
             return constantesMensajes;
