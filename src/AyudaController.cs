@@ -105,7 +105,7 @@ namespace FENNONOR {
             StartCoroutine(Show(GetPanel(panel), seconds));
         }
 
-        public void MostrarMoverPedidoHaciaPendiente(bool show = true) {
+        public void MostrarMoverPedidoHaciaProceso(bool show = true) {
             if (show && status.AgregarAyudaMostrada(constantesMensaje.MoverPedidoHaciaProceso) == 0) {
                 ArmarMensaje(constantesMensaje.MoverPedidoHaciaProceso, PanelAyuda.Derecho);
                 Show(panelDerecho);

@@ -50,7 +50,7 @@ namespace FENNONOR.Tableros
             GameManager._OnFinTiempo += OnJuegoTerminado;
             Pedido._onEstadoPedidoTerminado += OnPedidoTerminado;
             MoverPedidosHaciaPendientes();
-            AyudaController.instance.MostrarMoverPedidoHaciaPendiente(show: true);
+            AyudaController.instance.MostrarMoverPedidoHaciaProceso(show: true);
             AyudaController.instance.MostrarMoverPedidoHaciaTerminado();
         }
 
